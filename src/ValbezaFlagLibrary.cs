@@ -215,11 +215,10 @@ namespace SyviRex
                             _readhex = _hexvalue;
                             break;
                         case "write":
-                            // The converted value is kept only in _hexvalue. The device-03 and
-                            // non-fixed device-11 writes send the raw _param.
+                            // A value to be converted is sent in its hex form by every device.
                             if (entityCommand.ToBeConverted == "yes")
                             {
-                                _hexvalue = conversionTask.StringToHex(_param);                             
+                                _param = conversionTask.StringToHex(_param);                             
                             }
                                 switch (entityCommand.Device)
                                 {
