@@ -33,15 +33,12 @@ namespace LOGGERATLLib
 
         /// <summary>
         /// Backslashes are read as folder separators, so C:\Logs\ is the folder C:/Logs under the
-        /// working directory.
+        /// working directory. The folder is created when missing.
         /// </summary>
-        public void SetLogPath(string path, bool create)
+        public void SetLogPath(string path, bool append)
         {
             Folder = path.Replace('\\', '/');
-            if (create)
-            {
-                Directory.CreateDirectory(Folder);
-            }
+            Directory.CreateDirectory(Folder);
         }
 
         /// <summary>
