@@ -9,8 +9,8 @@ namespace SyviRex
     public class Conversion
     {
         /// <summary>
-        /// Each char is written as lowercase hex with no padding. For example "A\n" gives "41a", so
-        /// characters below 0x10 cannot be split apart again by HexToString.
+        /// Each char is written as two lowercase hex digits, for example "A\n" gives "410a", so
+        /// HexToString can split the characters apart again.
         /// </summary>
         public string StringToHex(string str)
         {
@@ -21,7 +21,7 @@ namespace SyviRex
                 StringBuilder sb = new StringBuilder();
                 foreach (char letter in values)
                 {
-                    sb.Append(((short)letter).ToString("x"));
+                    sb.Append(((short)letter).ToString("x2"));
                 }
 
                 hexString = sb.ToString();
@@ -134,9 +134,9 @@ namespace SyviRex
             {
                 Safety++;
                 string StringToBreak = Regex.Match(SubjectString, RegexPattern).Value;
-                // Replace changes every occurrence of the prefix in the whole string, not only the
-                // matched run.
-                SubjectString = SubjectString.Replace(StringToBreak.Substring(0, CharsToBreakAfter - 1), StringToBreak.Substring(0, CharsToBreakAfter - 1) + " ");
+                // The first occurrence of the run is the matched run itself, as no run before it is
+                // long enough, so only that run is broken.
+                SubjectString = SubjectString.Insert(SubjectString.IndexOf(StringToBreak, StringComparison.Ordinal) + CharsToBreakAfter - 1, " ");
                 if (Safety > 20) break;
             }
             return SubjectString;

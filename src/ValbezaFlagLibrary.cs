@@ -128,8 +128,8 @@ namespace SyviRex
 
 
         /// <summary>
-        /// Returns the read value, "Success" or "Failure" for a write, "No Record Found" when the
-        /// name matches no row, or null when an exception is swallowed below. Several matching rows
+        /// Returns the read value, "Success" or "Failure", "No Record Found" when the name matches
+        /// no row, or the message of an exception caught below. Several matching rows
         /// run in order, and only the last result is returned.
         /// </summary>
         private string ExecuteCommand(FlagCommand _cmd, string _param)
@@ -180,7 +180,9 @@ namespace SyviRex
                                         // parts are joined into text and parsed with the current
                                         // culture's date rules, so a byte order the culture does
                                         // not accept throws.
-                                        code = nlChannel_.NL_Read("0A02", out _hexvalue, Int32.Parse("3"), enCeInternalDevice.idWirelessNL);
+                                        enErrCode timeCode = nlChannel_.NL_Read("0A02", out _hexvalue, Int32.Parse("3"), enCeInternalDevice.idWirelessNL);
+                                        // A failed date read keeps its code, so the command fails.
+                                        if (code == enErrCode.ec_challengedSetCalibrationWriteFileSucceeded || code == enErrCode.ec_ReadSucceeded) code = timeCode;
                                         _tempHour = conversionTask.HexToInt(_hexvalue, "hour");
                                         newDate = Convert.ToDateTime(_tempCount + " " + _tempHour);
                                         _hexvalue = newDate.ToString();
@@ -197,7 +199,7 @@ namespace SyviRex
                             }
 
                             // Only these two codes count as success, and only then is conversion
-                            // controlled by ToBeConverted.
+                            // controlled by ToBeConverted; any other code gives "Failure".
                             if (code == enErrCode.ec_challengedSetCalibrationWriteFileSucceeded || code == enErrCode.ec_ReadSucceeded)
                             {
                                 if (entityCommand.ToBeConverted == "yes")
@@ -207,11 +209,11 @@ namespace SyviRex
                             }
                             else
                             { 
-                                _hexvalue = conversionTask.HexToString(_hexvalue); 
+                                _hexvalue = "Failure"; 
                             }
                             // This overwrites the value kept at the device step, so the returned
-                            // text is always the converted or unconverted value from the lines
-                            // above.
+                            // text is always the converted or unconverted value, or "Failure",
+                            // from the lines above.
                             _readhex = _hexvalue;
                             break;
                         case "write":
@@ -298,13 +300,14 @@ namespace SyviRex
                     _readhex = "No Record Found";
                 }
 
-                // This is skipped when an exception occurs, so the data context is left to the
-                // garbage collector in that case.
+                // When an exception occurs, the catch below disposes the data context instead.
                 dbCommands.Dispose();
             }
             catch (Exception ex)
             {
-                
+                dbCommands.Dispose();
+                logClient_.Log(enLogLevel.logERROR, "Execute Command", ex.Message, false, 0);
+                _readhex = ex.Message;
             }                     
             return _readhex;         
         }

@@ -34,7 +34,7 @@ namespace SyviRex.Tests
             Assert.Equal("SN0042", library_.SendMessage(FlagCommand.ReadESN, RequestMode.readMode));
             Assert.Equal("0102", library_.SendMessage(FlagCommand.ReadACA, RequestMode.readMode));
             Assert.Equal("00FF", library_.SendMessage(FlagCommand.ReadStatusWord, RequestMode.readMode));
-            Assert.Equal("", library_.SendMessage(FlagCommand.ReadDigest1, RequestMode.readMode));
+            Assert.Equal("Failure", library_.SendMessage(FlagCommand.ReadDigest1, RequestMode.readMode));
         }
 
         [Fact]
@@ -45,6 +45,8 @@ namespace SyviRex.Tests
             try
             {
                 Assert.Equal(new DateTime(2024, 12, 3, 10, 30, 5).ToString(), library_.SendMessage(FlagCommand.ReadRTC, RequestMode.readMode));
+                File.WriteAllLines(Path.Combine(folder_, "COM3.meter"), new[] { "0A02 0A1E05" });
+                Assert.Equal("Failure", library_.SendMessage(FlagCommand.ReadRTC, RequestMode.readMode));
             }
             finally
             {
@@ -88,6 +90,12 @@ namespace SyviRex.Tests
         {
             library_.CloseSession();
             Assert.Equal("Failure", library_.SendMessage(FlagCommand.WriteESN, RequestMode.writeMode, "SN0099"));
+        }
+
+        [Fact]
+        public void ACommandBeforeOpenSessionGivesTheReason()
+        {
+            Assert.StartsWith("Object reference not set", new ValbezaFlagLibrary().SendMessage(FlagCommand.ReadESN, RequestMode.readMode));
         }
 
         [Fact]

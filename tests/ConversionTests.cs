@@ -10,7 +10,7 @@ namespace SyviRex.Tests
         public void TextAndHexConvertBothWays()
         {
             Assert.Equal("534e30303432", conversion_.StringToHex("SN0042"));
-            Assert.Equal("41a", conversion_.StringToHex("A\n"));
+            Assert.Equal("A\n", conversion_.HexToString(conversion_.StringToHex("A\n")));
             Assert.Equal("SN0042", conversion_.HexToString("534e30303432"));
             Assert.Equal("SN", conversion_.HexToString("534E3"));
             Assert.Equal("", conversion_.HexToString(null));
@@ -30,6 +30,7 @@ namespace SyviRex.Tests
         {
             Assert.Equal("abc def ghi j", conversion_.BreakLongString("abcdefghij", 4));
             Assert.Equal("ab cde f", conversion_.BreakLongString("ab cde f", 4));
+            Assert.Equal("abc abc def gh", conversion_.BreakLongString("abc abcdefgh", 4));
         }
     }
 }
