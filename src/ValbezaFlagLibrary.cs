@@ -299,16 +299,16 @@ namespace SyviRex
                 {
                     _readhex = "No Record Found";
                 }
-
-                // When an exception occurs, the catch below disposes the data context instead.
-                dbCommands.Dispose();
             }
             catch (Exception ex)
             {
-                dbCommands.Dispose();
                 logClient_.Log(enLogLevel.logERROR, "Execute Command", ex.Message, false, 0);
                 _readhex = ex.Message;
             }                     
+            finally
+            {
+                dbCommands.Dispose();
+            }
             return _readhex;         
         }
 
