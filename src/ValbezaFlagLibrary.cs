@@ -135,14 +135,12 @@ namespace SyviRex
         private string ExecuteCommand(FlagCommand _cmd, string _param)
         {
             int _records;
-            string _hexvalue, _readhex, _tempCount, _tempHour;
+            string _hexvalue, _readhex, _tempDate, _tempHour;
           
-            DateTime readDate, timeSplit, newDate;
+            DateTime newDate;
 
             _hexvalue = null;
             _readhex = null;
-            readDate = DateTime.Now;
-            timeSplit = new DateTime();
             ValbezaCommands dbCommands = new ValbezaCommands(connString);
             enErrCode code = enErrCode.ec_noError;
             logClient_.Log(enLogLevel.logINFO, "Read", "Validate Command", false, 0);
@@ -166,7 +164,8 @@ namespace SyviRex
                             {
                                 case "03":
                                     // Lenght is stored as text and parsed on every call, so a
-                                    // non-numeric value throws and the command returns null.
+                                    // non-numeric value throws and the command returns the
+                                    // exception's message.
                                     code = nlChannel_.NL_Read(entityCommand.Address, out _hexvalue, Int32.Parse( entityCommand.Lenght), enCeInternalDevice.idNicLayer);
                                     break;
                                 case "12":
@@ -174,17 +173,17 @@ namespace SyviRex
                                     {
 
                                         code = nlChannel_.NL_Read(entityCommand.Address, out _hexvalue, Int32.Parse(entityCommand.Lenght), enCeInternalDevice.idWirelessNL);
-                                        _tempCount = conversionTask.HexToInt(_hexvalue, "date");
+                                        _tempDate = conversionTask.HexToInt(_hexvalue, "date");
                                         // The date bytes come from the row address and the time
                                         // bytes from the fixed address with length 3. The two
                                         // parts are joined into text and parsed with the current
                                         // culture's date rules, so a byte order the culture does
                                         // not accept throws.
-                                        enErrCode timeCode = nlChannel_.NL_Read("0A02", out _hexvalue, Int32.Parse("3"), enCeInternalDevice.idWirelessNL);
+                                        enErrCode timeCode = nlChannel_.NL_Read("0A02", out _hexvalue, 3, enCeInternalDevice.idWirelessNL);
                                         // A failed date read keeps its code, so the command fails.
                                         if (code == enErrCode.ec_challengedSetCalibrationWriteFileSucceeded || code == enErrCode.ec_ReadSucceeded) code = timeCode;
                                         _tempHour = conversionTask.HexToInt(_hexvalue, "hour");
-                                        newDate = Convert.ToDateTime(_tempCount + " " + _tempHour);
+                                        newDate = Convert.ToDateTime(_tempDate + " " + _tempHour);
                                         _hexvalue = newDate.ToString();
                                     }
                                     else
@@ -244,15 +243,13 @@ namespace SyviRex
                                             // 1970-01-01 in local time. X4 sets only a minimum
                                             // width, so a value around 1.7e9 prints as 8 hex
                                             // digits, for example 6553F100.
-                                            DateTime utcTime = System.DateTime.Now;
-                                            DateTime localTimeZone = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-                                            TimeSpan diff = utcTime.Subtract(localTimeZone);
-                                            Double check = (diff.TotalSeconds);
-                                            long secondsCounter = (long)check;
-                                            string buffer = String.Format("{0:X4}", secondsCounter);
-                                            _hexvalue = buffer;
+                                            DateTime now = System.DateTime.Now;
+                                            DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+                                            TimeSpan diff = now.Subtract(epoch);
+                                            long secondsCounter = (long)diff.TotalSeconds;
+                                            _hexvalue = String.Format("{0:X4}", secondsCounter);
                                             
-                                            code = nlChannel_.NL_Write(entityCommand.Address, buffer, Int32.Parse(entityCommand.Lenght), enCeInternalDevice.idWirelessNL);
+                                            code = nlChannel_.NL_Write(entityCommand.Address, _hexvalue, Int32.Parse(entityCommand.Lenght), enCeInternalDevice.idWirelessNL);
                                         }
                                         else
                                         {
@@ -271,7 +268,8 @@ namespace SyviRex
                                             }
 
                                            // Delay is nullable, and .Value throws when the column
-                                           // is empty, which makes the command return null.
+                                           // is empty, which makes the command return the exception's
+                                           // message.
                                            Thread.Sleep(entityCommand.Delay.Value);
                                             code = nlChannel_.NL_Write(entityCommand.Address, _hexvalue, Int32.Parse(entityCommand.Lenght), enCeInternalDevice.idWirelessNL);
                                         }
