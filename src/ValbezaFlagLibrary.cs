@@ -68,10 +68,9 @@ namespace SyviRex
                 int totaldevice = mydevice.DeviceCount;
                 for (int i = 0; i < totaldevice; i++)
                 {
-                    string devi = mydevice.get_device(i).SerialPortName;
-                    string devicedes = mydevice.get_device(i).SerialPortDescription;
+                    string portName = mydevice.get_device(i).SerialPortName;
 
-                    comportlist.Add(devi);
+                    comportlist.Add(portName);
 
 
                 }
@@ -80,9 +79,9 @@ namespace SyviRex
                 // The list is written as XML so another process can read the port names without
                 // loading this library. An empty list still produces a valid file.
                 XmlSerializer xs = new XmlSerializer(typeof(List<string>));
-                StreamWriter StreamWriter = new StreamWriter(appPath+"\\ComPortList.xml");
-                xs.Serialize(StreamWriter, comportlist);
-                StreamWriter.Close();
+                StreamWriter streamWriter = new StreamWriter(appPath+"\\ComPortList.xml");
+                xs.Serialize(streamWriter, comportlist);
+                streamWriter.Close();
                 
             }
             catch (Exception)

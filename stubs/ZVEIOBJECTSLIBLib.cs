@@ -79,11 +79,6 @@ namespace ZVEIOBJECTSLIBLib
 
         public string SerialPortName { get; private set; }
 
-        public string SerialPortDescription
-        {
-            get { return "Meter on " + SerialPortName; }
-        }
-
         public bool SerialNumberValidation { get; set; }
 
         public enAuthenticationMode AuthenticationMode { get; set; }
