@@ -349,20 +349,18 @@ namespace SyviRex
 
         public string CloseSession()
         {
-            string responseText = null;
             try
             {
                 (meterDevice_ as IDh960).CloseSession();
                 // This is cleared only after a successful close, so a failed close keeps the
                 // reference for another attempt.
                 meterDevice_ = null;
-                return responseText = "Connection Closed";
+                return "Connection Closed";
             }
             catch (Exception ex)
             {
                 logClient_.Log(enLogLevel.logERROR, "Close Connection", ex.Message, false, 0);
-                responseText = ex.Message;
-                return responseText;
+                return ex.Message;
             }
         }
     }
