@@ -31,13 +31,13 @@ namespace SyviRex
         INL nlChannel_ = null;
         IDh960 m_mdh = null;       
         LogClient logClient_ = null;
-        Conversion conversionTask = null;
+        Conversion conversion = null;
 
         public ValbezaFlagLibrary()
         {
             logManager_ = new LogManagerClass();
             deviceManager_ = new ZveiDeviceManagerClass();
-            conversionTask = new Conversion();
+            conversion = new Conversion();
             m_proxy = new MeterProxy();
             appPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // The command database is expected beside the library assembly, not in the working
@@ -172,7 +172,7 @@ namespace SyviRex
                                     {
 
                                         code = nlChannel_.NL_Read(entityCommand.Address, out _hexvalue, Int32.Parse(entityCommand.Lenght), enCeInternalDevice.idWirelessNL);
-                                        _tempDate = conversionTask.HexToInt(_hexvalue, "date");
+                                        _tempDate = conversion.HexToInt(_hexvalue, "date");
                                         // The date bytes come from the row address and the time
                                         // bytes from the fixed address with length 3. The two
                                         // parts are joined into text and parsed with the current
@@ -181,7 +181,7 @@ namespace SyviRex
                                         enErrCode timeCode = nlChannel_.NL_Read("0A02", out _hexvalue, 3, enCeInternalDevice.idWirelessNL);
                                         // A failed date read keeps its code, so the command fails.
                                         if (code == enErrCode.ec_challengedSetCalibrationWriteFileSucceeded || code == enErrCode.ec_ReadSucceeded) code = timeCode;
-                                        _tempHour = conversionTask.HexToInt(_hexvalue, "hour");
+                                        _tempHour = conversion.HexToInt(_hexvalue, "hour");
                                         newDate = Convert.ToDateTime(_tempDate + " " + _tempHour);
                                         _hexvalue = newDate.ToString();
                                     }
@@ -202,7 +202,7 @@ namespace SyviRex
                             {
                                 if (entityCommand.ToBeConverted == "yes")
                                 {
-                                    _hexvalue = conversionTask.HexToString(_hexvalue);
+                                    _hexvalue = conversion.HexToString(_hexvalue);
                                 }
                             }
                             else
@@ -218,7 +218,7 @@ namespace SyviRex
                             // A value to be converted is sent in its hex form by every device.
                             if (entityCommand.ToBeConverted == "yes")
                             {
-                                _param = conversionTask.StringToHex(_param);                             
+                                _param = conversion.StringToHex(_param);                             
                             }
                                 switch (entityCommand.Device)
                                 {
