@@ -102,7 +102,7 @@ namespace SyviRex
 
         public string HexToAscii(string str)
         {
-            string intValue = "";
+            string asciiValue = "";
             try
             {
 
@@ -111,13 +111,13 @@ namespace SyviRex
 
                     Int32 value = (Int32)Convert.ToInt64(str.Substring(0, 2), 16);
                     Char character = Convert.ToChar(value);
-                    intValue += character.ToString();
+                    asciiValue += character.ToString();
                     str = str.Substring(2, str.Length - 2);
 
                 }
             }
             catch (Exception) { }
-            return intValue;
+            return asciiValue;
         }
 
 
